@@ -51,7 +51,14 @@ namespace CSVParser
             IList<string> tokens = CsvTokenizer.TokenizeLine(headerLine);
             foreach (string t in tokens)
             {
-                table.Columns.Add(t);
+                try
+                {
+                    table.Columns.Add(t);
+                }
+                catch (DuplicateNameException e)
+                {
+                    throw new InvalidOperationException(e.Message, e);
+                }
             }
         }
     }

@@ -51,6 +51,8 @@ namespace ConsoleCsvReader
 			Assert.That(Run(null, out _), Is.EqualTo("'input.txt' not found" + Environment.NewLine));
 			Assert.That(Run("Foo,Bar\na,b,c\n", out _), Is.EqualTo(
 				"Error processing csv: Data Row does not have same field count as header row." + Environment.NewLine));
+			Assert.That(Run("Foo,Foo\na,b\n", out _), Is.EqualTo(
+				"Error processing csv: A column named 'Foo' already belongs to this DataTable." + Environment.NewLine));
 		}
 	}
 }
