@@ -11,54 +11,54 @@ namespace CSVParser
         [Test]
         public void TokenizesEmptyLine()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("");
-            Assert.NotNull(tokenize);
-            Assert.That(tokenize.Count, Is.EqualTo(1));
-            Assert.That(tokenize[0], Is.EqualTo(""));
+            IList<string> tokens = CsvTokenizer.TokenizeLine("");
+            Assert.NotNull(tokens);
+            Assert.That(tokens.Count, Is.EqualTo(1));
+            Assert.That(tokens[0], Is.EqualTo(""));
         }
 
         [Test]
         public void TokenizesSimpleFields()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("a,b,c");
-            Assert.That(tokenize.Count, Is.EqualTo(3));
+            IList<string> tokens = CsvTokenizer.TokenizeLine("a,b,c");
+            Assert.That(tokens.Count, Is.EqualTo(3));
 
-            Assert.That(tokenize[1], Is.EqualTo("b"));
+            Assert.That(tokens[1], Is.EqualTo("b"));
         }
 
         [Test]
         public void PreservesWhiteSpace()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("a, b  ,c");
-            Assert.That(tokenize.Count, Is.EqualTo(3));
+            IList<string> tokens = CsvTokenizer.TokenizeLine("a, b  ,c");
+            Assert.That(tokens.Count, Is.EqualTo(3));
 
-            Assert.That(tokenize[1], Is.EqualTo(" b  "));
+            Assert.That(tokens[1], Is.EqualTo(" b  "));
         }
 
 
         [Test]
         public void QuotedValues()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("a,\"b\",\"c\"");
-            Assert.That(tokenize.Count, Is.EqualTo(3));
+            IList<string> tokens = CsvTokenizer.TokenizeLine("a,\"b\",\"c\"");
+            Assert.That(tokens.Count, Is.EqualTo(3));
 
-            Assert.That(tokenize[1], Is.EqualTo("b"));
+            Assert.That(tokens[1], Is.EqualTo("b"));
         }
 
         [Test]
         public void CommasInQuotes()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("a,\"b,d\",c");
+            IList<string> tokens = CsvTokenizer.TokenizeLine("a,\"b,d\",c");
 
-            Assert.That(tokenize[1], Is.EqualTo("b,d"));
+            Assert.That(tokens[1], Is.EqualTo("b,d"));
         }
 
         [Test]
         public void QuotesInQuotes()
         {
-            IList<string> tokenize = CsvTokenizer.TokenizeLine("a,\"b,\"\"d\",c");
+            IList<string> tokens = CsvTokenizer.TokenizeLine("a,\"b,\"\"d\",c");
 
-            Assert.That(tokenize[1], Is.EqualTo("b,\"d"));
+            Assert.That(tokens[1], Is.EqualTo("b,\"d"));
         }
 
         [Test]
